@@ -1,7 +1,5 @@
 using System;
-using RiseSDKEvent;
 using UnityEngine;
-using Google.Wireless2;
 
 /// <summary>
 /// Controls the level-selection screen. It keeps a small stack of panel ids: back navigation pops

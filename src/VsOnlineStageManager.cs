@@ -1,5 +1,4 @@
 using UnityEngine;
-using zenradex;
 
 public class VsOnlineStageManager : MonoBehaviour, OnButtonClickListener
 {

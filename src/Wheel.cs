@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using zenradex;
 
 public class Wheel : MonoBehaviour {
 	public const int STATE_NONE=0;

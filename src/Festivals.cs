@@ -1,0 +1,8 @@
+/// <summary>
+/// The festival season of today's date (see GameHelper.GetFestivalType).
+/// </summary>
+public enum Festivals
+{
+	None,
+	Christmas
+}
