@@ -344,6 +344,8 @@ public static class Scenes
 		ms.playerMine = Player("PlayerMine", mg);
 		ms.playerOppo = Player("PlayerOppo", mg, typeof(UIWidget), typeof(TweenAlpha));
 		ms.playerOppo.GetComponent<TweenAlpha>().enabled = false;
+		ms.playerMine.transform.localPosition = new Vector3(-300, 0, 0);
+		ms.playerOppo.transform.localPosition = new Vector3(300, 0, 0);
 		CoinEffect coins = Add<CoinEffect>("Reward", mg);
 		ms.rewardObject = coins.gameObject;
 		coins.labelCoins = Label("Coins", coins.gameObject);
@@ -352,10 +354,12 @@ public static class Scenes
 		LightTweenManager light = Add<LightTweenManager>("light", coins.gameObject, typeof(UIWidget), typeof(TweenAlpha), typeof(TweenPosition));
 		TweenAlpha la = light.GetComponent<TweenAlpha>();
 		la.from = 0f;
+		la.duration = 0.2f;
 		la.onFinished.Add(new EventDelegate(light, "OnFinish"));
 		TweenPosition lp = light.GetComponent<TweenPosition>();
 		lp.from = new Vector3(-100, 0, 0);
 		lp.to = new Vector3(100, 0, 0);
+		lp.duration = 0.2f;
 		lp.onFinished.Add(new EventDelegate(light, "OnFinish"));
 		ms.spriteCountingDown = Sprite("CountingDown", mg);
 		ms.textCountingDown = Label("Time", ms.spriteCountingDown.gameObject);

@@ -96,8 +96,9 @@ public class DialogAchievements : MonoBehaviour, OnButtonClickListener {
             {
                 LevelScene.Instance().SetIsGunShow(false);
                 LevelScene.Instance().panelShop.SetActive(true);
-                LevelScene.Instance().setRedPoint();
             }
+            if (LevelScene.Instance() != null)
+                LevelScene.Instance().setRedPoint();
 			if (menuScene != null)
 			{
 				menuScene.SetRedPoint();

@@ -60,6 +60,7 @@ public class VsOnlineStageManager : MonoBehaviour, OnButtonClickListener
 				GameHelper.InitButtonClickListener (buttonLeft.gameObject, Var.BUTTON_LEFT, this);
 				GameHelper.InitButtonClickListener (buttonRight.gameObject, Var.BUTTON_RIGHT, this);
 				GameHelper.InitButtonClickListener (buttonPlay.gameObject, Var.BUTTON_PLAY, this);
+				GameHelper.InitButtonClickListener (buttonHead.gameObject, Var.BUTTON_HEAD, this);
 				GameHelper.InitButtonClickListener (buttonAchievements, Var.BUTTON_ACHIEVEMENT, this);
 				for (int i = 0; i < 4; i++) {
 						textEntryFee [i] = stages [i].transform.Find ("Bottom/cost/text1").GetComponent<UILabel> ();
