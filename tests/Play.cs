@@ -37,7 +37,7 @@ static class Play
 				yield return t;
 	}
 
-	/// <summary>Starts the game on a saved game holding these keys and values (int, float or string); returns what it printed.</summary>
+	/// <summary>Starts the game on a saved game holding these keys and values (int or string); returns what it printed.</summary>
 	public static string Start(params object[] keysAndValues)
 	{
 		foreach (KeyValuePair<FieldInfo, object> v in start)
@@ -50,8 +50,6 @@ static class Play
 			object value = keysAndValues[i + 1];
 			if (value is int)
 				PlayerPrefs.SetInt(key, (int)value);
-			else if (value is float)
-				PlayerPrefs.SetFloat(key, (float)value);
 			else
 				PlayerPrefs.SetString(key, (string)value);
 		}
@@ -80,7 +78,10 @@ static class Play
 		string rootName = slash < 0 ? path : path.Substring(0, slash);
 		foreach (GameObject root in Engine.Roots())
 			if (root.name == rootName)
-				return slash < 0 ? root : root.transform.Find(path.Substring(slash + 1)) == null ? null : root.transform.Find(path.Substring(slash + 1)).gameObject;
+			{
+				Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+				return t == null ? null : t.gameObject;
+			}
 		return null;
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>Lays its active children out in a column, cellHeight apart.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public float cellWidth = 200, cellHeight = 200;
+	public float cellHeight = 200;
 	public bool repositionNow;
 
 	public void Reposition()

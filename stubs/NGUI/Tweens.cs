@@ -21,7 +21,6 @@ public abstract class UITweener : MonoBehaviour
 	bool mStarted;
 	bool mForward = true;
 
-	public float tweenFactor { get { return mFactor; } }
 
 	/// <summary>Back to factor 0, applying from at once.</summary>
 	public void ResetToBeginning()

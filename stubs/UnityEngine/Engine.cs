@@ -22,7 +22,6 @@ namespace UnityEngine
 			internal MonoBehaviour mb;
 			internal string method;
 			internal float at;
-			internal bool off;
 		}
 
 		internal class Routine
@@ -126,7 +125,7 @@ namespace UnityEngine
 			List<Invocation> due = invokes.Where(i => i.at <= now).OrderBy(i => i.at).ToList();
 			invokes.RemoveAll(i => i.at <= now);
 			foreach (Invocation i in due)
-				if (!i.off && !i.mb.destroyed)
+				if (!i.mb.destroyed)
 					Call(i.mb, i.method);
 			Resume(false);
 			Resume(true);
@@ -388,14 +387,6 @@ namespace UnityEngine
 				fields[type] = found = list.ToArray();
 			}
 			return found;
-		}
-
-		internal static void Cancel(MonoBehaviour mb, string method)
-		{
-			foreach (Invocation i in invokes)
-				if (ReferenceEquals(i.mb, mb) && (method == null || i.method == method))
-					i.off = true;
-			invokes.RemoveAll(i => i.off);
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator it)

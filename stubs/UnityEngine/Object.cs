@@ -101,7 +101,6 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type) => comps.Find(c => !c.destroyed && type.IsInstanceOfType(c));
-		public T[] GetComponents<T>() => comps.Where(c => !c.destroyed).OfType<T>().ToArray();
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type type)
@@ -154,7 +153,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 	}
 
@@ -181,11 +179,8 @@ namespace UnityEngine
 	{
 		/// <summary>Calls the method after that much game time.</summary>
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { mb = this, method = methodName, at = Time.time + time });
-		public void CancelInvoke() => Engine.Cancel(this, null);
-		public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
 
 		/// <summary>Runs the routine at once up to its first yield, then once a frame as it asks.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-		public void StopAllCoroutines() => Engine.StopRoutines(this);
 	}
 }

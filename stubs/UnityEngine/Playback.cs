@@ -33,7 +33,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
 		bool playing;
 
 		public bool isPlaying => playing;

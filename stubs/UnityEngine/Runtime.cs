@@ -54,24 +54,20 @@ namespace UnityEngine
 		}
 
 		public static void LogWarning(object message) => Log("warning: " + message);
-		public static void LogError(object message) => Log("error: " + message);
 	}
 
-	/// <summary>Keys: Engine.KeyUp taps one key (down and up) during the next frame.</summary>
+	/// <summary>Keys: Engine.KeyUp releases one key during the next frame.</summary>
 	public static class Input
 	{
 		internal static KeyCode key;
 
 		public static bool GetKeyUp(KeyCode k) => k != KeyCode.None && k == key;
-		public static bool GetKeyDown(KeyCode k) => GetKeyUp(k);
-		public static bool GetKey(KeyCode k) => GetKeyUp(k);
 	}
 
 	/// <summary>Key codes (Unity's numbers).</summary>
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319
+		None = 0, Backspace = 8, Escape = 27
 	}
 
 	/// <summary>Saved settings, kept in a text file of `key TAB type TAB value` lines, written on every change.</summary>
@@ -127,17 +123,9 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, "int") is string v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, "float") is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
 		public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
 		public static void SetString(string key, string value) => Set(key, "string", value ?? "");
 		public static bool HasKey(string key) => Store.ContainsKey(key);
-
-		public static void DeleteKey(string key)
-		{
-			Store.Remove(key);
-			Save();
-		}
 
 		public static void DeleteAll()
 		{
