@@ -85,7 +85,7 @@ public static class Scenes
 	{
 		VersionManage v = Add<VersionManage>("VersionManage", null);
 		v.Winter = true;
-		v.SceneName = new string[] { "Meadow", "Desert", "Forest", "Snowfield", "Castle" };
+		v.SceneName = new string[] { "Meadow", "Desert", "Forest", "Snowfield", "Christmas Eve" };
 		v.taskAtlasname = new string[] { "task_scene1", "task_scene2", "task_scene3", "task_scene4", "task_scene5" };
 		v.SceneBigPicture = new Texture2D[5];
 		v.ScenepvpPicture = new Texture2D[5];

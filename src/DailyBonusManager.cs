@@ -36,14 +36,14 @@ public class DailyBonusManager : MonoBehaviour, OnButtonClickListener
 		return 0;
 	}
 
-	/// <summary>Marks the days up to day; when today's bonus is not taken yet, gives it.</summary>
+	/// <summary>Marks the days up to day; when day is today's bonus not taken yet, gives it.</summary>
 	public void Init(int day)
 	{
 		for (int i = 0; i < days.Length; i++)
 		{
 			days[i].spriteName = i <= day ? "day_on" : "day_off";
 		}
-		if (DailyBonusDaysCurrent() >= 0)
+		if (day == DailyBonusDaysCurrent())
 		{
 			GameVar.SaveCoins(COINS[day]);
 			PlayerPrefs.SetInt(GameVar.KEY_BONUS_DATE, GameVar.Today());

@@ -42,11 +42,6 @@ public class GameHelper
 		menuScene = scene;
 	}
 
-	public MenuScene GetMenuScene()
-	{
-		return menuScene;
-	}
-
 	/// <summary>A click on go calls listener.OnButtonClick(id), replacing any earlier registration.</summary>
 	public static void InitButtonClickListener(GameObject go, int id, OnButtonClickListener listener)
 	{

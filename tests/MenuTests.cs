@@ -121,6 +121,13 @@ public class MenuTests
 		Play.Do("wait 1.1");
 		Assert.Equal(DailyBonusManager.COINS[0], GameVar.GetUserCoins());
 		Assert.Equal("day_off", Play.Get<UISprite>("Menu/DailyBonus/Day2").spriteName);
+		// reopened by the button after midnight, the stored day is shown and not paid again
+		Start(GameVar.KEY_COINS, 0, GameVar.KEY_BONUS_DAY, 3);
+		Play.Do("wait 1.1");
+		PlayerPrefs.SetInt(GameVar.KEY_BONUS_DATE, today - 1);
+		Play.Do("click Menu/ButtonDailyBonus");
+		Assert.True(Play.Active("Menu/DailyBonus"));
+		Assert.True(GameVar.GetUserCoins() == 0 && GameVar.GetBonusCount() == 3);
 		// the first run waits for the second entry to the menu
 		Play.Start(GameVar.KEY_COINS, 0);
 		Play.Do("wait 2");
