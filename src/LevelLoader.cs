@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 /// <summary>
 /// Static tables parsed from the bundled text assets: challenge, vs, level and task. Each is
 /// comma-separated with a header line.
@@ -110,12 +111,12 @@ public class LevelLoader
             challengeLevel[(i - 1)] = new DataLevel();
             challengeLevel[(i - 1)].scoreTarget = int.Parse(challengeFields[i][1]);
             challengeLevel[(i - 1)].arrowCount = int.Parse(challengeFields[i][2]);
-            challengeLevel[(i - 1)].airSpeedMin = float.Parse(challengeFields[i][3]);
-            challengeLevel[(i - 1)].airSpeedMax = float.Parse(challengeFields[i][4]);
+            challengeLevel[(i - 1)].airSpeedMin = float.Parse(challengeFields[i][3], CultureInfo.InvariantCulture);
+            challengeLevel[(i - 1)].airSpeedMax = float.Parse(challengeFields[i][4], CultureInfo.InvariantCulture);
             challengeLevel[(i - 1)].targetType = int.Parse(challengeFields[i][5]);
-            challengeLevel[(i - 1)].targetPosX = float.Parse(challengeFields[i][6]);
-            challengeLevel[(i - 1)].targetPosY = float.Parse(challengeFields[i][7]);
-            challengeLevel[(i - 1)].targetMoveSpeedX = float.Parse(challengeFields[i][8]);
+            challengeLevel[(i - 1)].targetPosX = float.Parse(challengeFields[i][6], CultureInfo.InvariantCulture);
+            challengeLevel[(i - 1)].targetPosY = float.Parse(challengeFields[i][7], CultureInfo.InvariantCulture);
+            challengeLevel[(i - 1)].targetMoveSpeedX = float.Parse(challengeFields[i][8], CultureInfo.InvariantCulture);
             challengeLevel[(i - 1)].mapType = int.Parse(challengeFields[i][13]);
             challengeLevel[(i - 1)].coinReward = int.Parse(challengeFields[i][14]);
         }
@@ -136,20 +137,20 @@ public class LevelLoader
             char[] fieldSeparator = new char[] { ',' };
             vsFields[j] = vsLines[j].Split(fieldSeparator);
             int column = 0;
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][2]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][3]);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][4]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][5]);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][6]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][7]);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][8]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][9]);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][10]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][11]);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][12]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][13]);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][14]);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][15]);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][2], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][3], CultureInfo.InvariantCulture);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][4], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][5], CultureInfo.InvariantCulture);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][6], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][7], CultureInfo.InvariantCulture);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][8], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][9], CultureInfo.InvariantCulture);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][10], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][11], CultureInfo.InvariantCulture);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][12], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][13], CultureInfo.InvariantCulture);
+            VsMin[(j - 1), column] = float.Parse(vsFields[j][14], CultureInfo.InvariantCulture);
+            VsMax[(j - 1), column++] = float.Parse(vsFields[j][15], CultureInfo.InvariantCulture);
         }
         UnityEngine.TextAsset levelAsset = (UnityEngine.Resources.Load("level", typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
         char[] levelLineSeparator = new char[] { '\n' };
@@ -177,12 +178,12 @@ public class LevelLoader
             datas[big, small].bullEyeCount = int.Parse(levelFields[k][4]);
             datas[big, small].missCount = int.Parse(levelFields[k][5]);
             datas[big, small].arrowCount = int.Parse(levelFields[k][6]);
-            datas[big, small].airSpeedMin = float.Parse(levelFields[k][7]);
-            datas[big, small].airSpeedMax = float.Parse(levelFields[k][8]);
+            datas[big, small].airSpeedMin = float.Parse(levelFields[k][7], CultureInfo.InvariantCulture);
+            datas[big, small].airSpeedMax = float.Parse(levelFields[k][8], CultureInfo.InvariantCulture);
             datas[big, small].targetType = int.Parse(levelFields[k][9]);
-            datas[big, small].targetPosX = float.Parse(levelFields[k][10]);
-            datas[big, small].targetPosY = float.Parse(levelFields[k][11]);
-            datas[big, small].targetMoveSpeedX = float.Parse(levelFields[k][12]);
+            datas[big, small].targetPosX = float.Parse(levelFields[k][10], CultureInfo.InvariantCulture);
+            datas[big, small].targetPosY = float.Parse(levelFields[k][11], CultureInfo.InvariantCulture);
+            datas[big, small].targetMoveSpeedX = float.Parse(levelFields[k][12], CultureInfo.InvariantCulture);
             datas[big, small].mapType = int.Parse(levelFields[k][13]);
             datas[big, small].coinReward = int.Parse(levelFields[k][14]);
             datas[big, small].arrowCountMax = int.Parse(levelFields[k][15]);
@@ -196,12 +197,12 @@ public class LevelLoader
             newDatas[k - 1].bullEyeCount = int.Parse(levelFields[k][4]);
             newDatas[k - 1].missCount = int.Parse(levelFields[k][5]);
             newDatas[k - 1].arrowCount = int.Parse(levelFields[k][6]);
-            newDatas[k - 1].airSpeedMin = float.Parse(levelFields[k][7]);
-            newDatas[k - 1].airSpeedMax = float.Parse(levelFields[k][8]);
+            newDatas[k - 1].airSpeedMin = float.Parse(levelFields[k][7], CultureInfo.InvariantCulture);
+            newDatas[k - 1].airSpeedMax = float.Parse(levelFields[k][8], CultureInfo.InvariantCulture);
             newDatas[k - 1].targetType = int.Parse(levelFields[k][9]);
-            newDatas[k - 1].targetPosX = float.Parse(levelFields[k][10]);
-            newDatas[k - 1].targetPosY = float.Parse(levelFields[k][11]);
-            newDatas[k - 1].targetMoveSpeedX = float.Parse(levelFields[k][12]);
+            newDatas[k - 1].targetPosX = float.Parse(levelFields[k][10], CultureInfo.InvariantCulture);
+            newDatas[k - 1].targetPosY = float.Parse(levelFields[k][11], CultureInfo.InvariantCulture);
+            newDatas[k - 1].targetMoveSpeedX = float.Parse(levelFields[k][12], CultureInfo.InvariantCulture);
             newDatas[k - 1].mapType = int.Parse(levelFields[k][13]);
             newDatas[k - 1].coinReward = int.Parse(levelFields[k][14]);
             newDatas[k - 1].arrowCountMax = int.Parse(levelFields[k][15]);

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using Xunit;
 
@@ -36,6 +38,27 @@ public class LevelLoaderTests
 			Assert.True(n.airSpeedMin <= n.airSpeedMax && (n.targetType == 1 || n.targetMoveSpeedX == 0));
 			lastTarget = n.scoreTarget;
 		}
+	}
+
+	[Fact]
+	public void ACommaDecimalLocaleReadsTheSameNumbers()
+	{
+		CultureInfo was = CultureInfo.CurrentCulture, comma = (CultureInfo)was.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		typeof(LevelLoader).GetField("levelLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			LevelLoader.LoadLevels();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = was;
+		}
+		LevelsKeepIdOrderAndSceneLayout();
+		ChallengeReadsItsColumns();
+		VsReadsSevenMinMaxPairs();
 	}
 
 	[Fact]
