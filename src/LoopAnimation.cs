@@ -3,15 +3,15 @@ using UnityEngine;
 public class LoopAnimation : MonoBehaviour
 {
 	/// <summary>
-	/// Both names are static, so every LoopAnimation shares the last pair set by any instance.
+	/// Each LoopAnimation keeps the pair last set on it.
 	/// </summary>
-	static string animationStart = null;
-	static string animationName = null;
+	string animationStart = null;
+	string animationName = null;
 	
 	public void SetAnimationNames(string animationStart, string animationLoop)
 	{
-		LoopAnimation.animationStart = animationStart;
-		LoopAnimation.animationName = animationLoop;
+		this.animationStart = animationStart;
+		this.animationName = animationLoop;
 		animation.Play(animationStart);
 	}
 	
