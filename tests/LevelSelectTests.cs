@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static GameVar;
 
-/// <summary>Level select jobs (issue 5), through the level scene as the example builds it.</summary>
+/// <summary>Level select jobs, through the level scene as the example builds it.</summary>
 public class LevelSelectTests
 {
 	const string L = "LevelScene/", M = "LevelSmall/Level", W = "DialogWarning/panel/", T = W + "bar/TextScore", B = "LevelBig", D = "DialogAchievements";

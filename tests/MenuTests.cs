@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Main menu jobs (issue 4), through the menu scene as the example builds it.</summary>
+/// <summary>Main menu jobs, through the menu scene as the example builds it.</summary>
 public class MenuTests
 {
 	static readonly int today = GameVar.Today();

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the VS-online arena select and matching, driven through the example's level scene.</summary>
+/// <summary>The VS-online arena select and matching, driven through the example's level scene.</summary>
 public class VersusTests
 {
 	const string Sel = "LevelScene/PanelVSOnline/StageSelect/", Mat = "LevelScene/PanelVSOnline/StageMatching/";
