@@ -21,7 +21,7 @@ public class DialogAchievements : MonoBehaviour, OnButtonClickListener {
 		count.gameObject.SetActive(false);
 
         //特殊处理
-        if (task.id_big <= 5)
+        if (task.id_big <= ItemTask.TASK_BIG_COMPLATE5)
         {
             // Groups 1 to 5 are per scene, so id_big 1 uses index 0 of the atlas and scene name
             // lists.
@@ -38,22 +38,22 @@ public class DialogAchievements : MonoBehaviour, OnButtonClickListener {
 		ItemManager itemManager =	ItemManager.Instance();
 		// Stays -1 for a group id not matched below, so the label shows -1/count.
 		int selfNums = -1;
-        if (task.id_big == 13)
+        if (task.id_big == ItemTask.TASK_BIG_LOGIN_DAY)
         {
             selfNums = GameVar.GetMaxLoginDays();
         }
-        else if (task.id_big == 12)
+        else if (task.id_big == ItemTask.TASK_BIG_LEVEL)
             selfNums = itemManager.GetLevel(0);
-        else if (task.id_big == 10)
+        else if (task.id_big == ItemTask.TASK_BIG_WIN)
             selfNums = itemManager.GetPlayer(0).wins;
-        else if (task.id_big == 11)
+        else if (task.id_big == ItemTask.TASK_BIG_WIN_ROW)
             selfNums = itemManager.GetPlayer(0).max_win_streak;
-        else if (task.id_big <= 5 && task.id_big >= 1)
+        else if (task.id_big <= ItemTask.TASK_BIG_COMPLATE5 && task.id_big >= ItemTask.TASK_BIG_COMPLATE1)
             selfNums = GameVar.GetScenePlayCount(task.id_big - 1);
-        else if (task.id_big <= 9 && task.id_big >= 6)
+        else if (task.id_big <= 9 && task.id_big >= ItemTask.TASK_BIG_GET1ST)
         {
             // Groups 6 to 9 read ring slots 8 to 11. For example, id_big 7 reads slot 9.
-            selfNums = GameVar.GetRingCount(task.id_big - 6 + 8);
+            selfNums = GameVar.GetRingCount(task.id_big - ItemTask.TASK_BIG_GET1ST + 8);
         }
         labelDetail.text = selfNums + "/" + task.count;
 
@@ -193,23 +193,23 @@ public class DialogAchievements : MonoBehaviour, OnButtonClickListener {
 	{
 		ItemManager itemManager =	ItemManager.Instance();
 		int selfNums = -1;
-		if (task.id_big == 13) 
+		if (task.id_big == ItemTask.TASK_BIG_LOGIN_DAY) 
 		{
 			selfNums = GameVar.GetMaxLoginDays();
 		}
-		else if (task.id_big == 12)
+		else if (task.id_big == ItemTask.TASK_BIG_LEVEL)
 			selfNums = itemManager.GetLevel(0);
-		else if (task.id_big == 10)
+		else if (task.id_big == ItemTask.TASK_BIG_WIN)
 			selfNums = itemManager.GetPlayer(0).wins;
-		else if (task.id_big == 11)
+		else if (task.id_big == ItemTask.TASK_BIG_WIN_ROW)
 			selfNums = itemManager.GetPlayer(0).max_win_streak;
-		else if (task.id_big <= 5 && task.id_big >= 1) {
+		else if (task.id_big <= ItemTask.TASK_BIG_COMPLATE5 && task.id_big >= ItemTask.TASK_BIG_COMPLATE1) {
 			selfNums = GameVar.GetScenePlayCount(task.id_big - 1);
         }
-		else if (task.id_big <= 9 && task.id_big >= 6) {
+		else if (task.id_big <= 9 && task.id_big >= ItemTask.TASK_BIG_GET1ST) {
 			// Must stay in step with AddItem's progress lookup, or the count and the buttons will
 			// disagree.
-			selfNums = GameVar.GetRingCount(task.id_big - 6 + 8);
+			selfNums = GameVar.GetRingCount(task.id_big - ItemTask.TASK_BIG_GET1ST + 8);
 		}
 			
 			if (itemManager.IsTaskAwardCollected(task.id)) {

@@ -90,7 +90,7 @@ public class LevelScene : MonoBehaviour, OnButtonClickListener
 
 		// These ids must match the cases in OnButtonClick: -100 back, 1 coin, 2 shop, 4/5 warning
 		// OK/close, 49 daily bonus, 50 achievements.
-		GameHelper.InitButtonClickListener(buttonBack, -100, this);
+		GameHelper.InitButtonClickListener(buttonBack, Var.BUTTON_BACK, this);
 		GameHelper.InitButtonClickListener(buttonCoin, 1, this);
 		GameHelper.InitButtonClickListener(buttonShop, 2, this);
 		
@@ -168,7 +168,7 @@ public class LevelScene : MonoBehaviour, OnButtonClickListener
 		}
 		if(panelVSOnlineSelect.gameObject.active)
 		{
-			panelVSOnlineSelect.OnButtonClick(-100);
+			panelVSOnlineSelect.OnButtonClick(Var.BUTTON_BACK);
 			return ;
 		}
 		if (panelShop.active)
@@ -303,7 +303,7 @@ public class LevelScene : MonoBehaviour, OnButtonClickListener
 		 
              dialogAchivements.gameObject.SetActiveRecursively(true);
 			break;
-		case -100: // 返回键
+		case Var.BUTTON_BACK: // 返回键
 			OnButtonBackClick();
 			break;
 		}
@@ -448,11 +448,11 @@ public class LevelScene : MonoBehaviour, OnButtonClickListener
 
 		DataLevel current_level = LevelLoader.getNewLevel( GameVar.levelSmall );
 		// mapType 1 is Reward, 2 is Gift, and anything else is Single.
-		if( current_level.mapType == 1 )
+		if( current_level.mapType == LevelLoader.MAP_TYPE_REWARD )
 		{
 			GameVar.gameMode = GameMode.Reward;
 		}
-		else if( current_level.mapType == 2 )
+		else if( current_level.mapType == LevelLoader.MAP_TYPE_GIFT )
 		{
 			GameVar.gameMode = GameMode.Gift;
 		}
@@ -661,29 +661,29 @@ public class LevelScene : MonoBehaviour, OnButtonClickListener
 				if (task != null && !im.IsTaskAwardCollected(task.id))
 				{
 					int current = -1;
-					if (task.id_big == 13)
+					if (task.id_big == ItemTask.TASK_BIG_LOGIN_DAY)
 					{
 						current = GameVar.GetMaxLoginDays();
 					}
-					else if (task.id_big == 12)
+					else if (task.id_big == ItemTask.TASK_BIG_LEVEL)
 					{
 						current = im.GetLevel(0);
 					}
-					else if (task.id_big == 10)
+					else if (task.id_big == ItemTask.TASK_BIG_WIN)
 					{
 						current = im.GetPlayer(0).wins;
 					}
-					else if (task.id_big == 11)
+					else if (task.id_big == ItemTask.TASK_BIG_WIN_ROW)
 					{
 						current = im.GetPlayer(0).max_win_streak;
 					}
-					else if (task.id_big <= 5 && task.id_big >= 1)
+					else if (task.id_big <= ItemTask.TASK_BIG_COMPLATE5 && task.id_big >= ItemTask.TASK_BIG_COMPLATE1)
 					{
 						current = GameVar.GetScenePlayCount(task.id_big - 1);
 					}
-					else if (task.id_big <= 9 && task.id_big >= 6)
+					else if (task.id_big <= 9 && task.id_big >= ItemTask.TASK_BIG_GET1ST)
 					{
-						current = GameVar.GetRingCount(task.id_big - 6 + 8);
+						current = GameVar.GetRingCount(task.id_big - ItemTask.TASK_BIG_GET1ST + 8);
 					}
 					
 					if (current >= task.count)

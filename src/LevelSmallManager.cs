@@ -42,7 +42,7 @@ public class LevelSmallManager : MonoBehaviour, OnItemClickerListener
 		UISprite spriteCup = objTransform.Find("GameObject/cup").GetComponent<UISprite>();
 		labelLevel.text = string.Empty + item.levelIndex;
 		
-		if (item.starCount == -1 || item.mapType ==1 || item.mapType ==2)
+		if (item.starCount == -1 || item.mapType == LevelLoader.MAP_TYPE_REWARD || item.mapType == LevelLoader.MAP_TYPE_GIFT)
 		{
 			objTransform.Find("GameObject/star1").gameObject.SetActiveRecursively(false);
 			objTransform.Find("GameObject/star2").gameObject.SetActiveRecursively(false);
@@ -100,7 +100,7 @@ public class LevelSmallManager : MonoBehaviour, OnItemClickerListener
 			}
 		}
 
-		if (item.mapType == 1 || item.mapType == 2)
+		if (item.mapType == LevelLoader.MAP_TYPE_REWARD || item.mapType == LevelLoader.MAP_TYPE_GIFT)
 		{
 			spriteStar.enabled = true;
 			labelLevel.color = Color.white;
@@ -198,11 +198,11 @@ public class LevelSmallManager : MonoBehaviour, OnItemClickerListener
 			/// convert to new data
 			DataLevel current_level = LevelLoader.getNewLevel( i );
 			smallLevel.mapType = current_level.mapType;
-			smallLevel.starCount = smallLevel.locked || smallLevel.mapType != 0 ? -1 : GameVar.GetNewLevelSmallStarCount(i);
+			smallLevel.starCount = smallLevel.locked || smallLevel.mapType != LevelLoader.MAP_TYPE_NORMAL ? -1 : GameVar.GetNewLevelSmallStarCount(i);
 			int highestScore = GameVar.GetNewLevelHighestScore(i);
 			// Normal unlocked maps show cup 1 when the high score reaches scoreTargetMax, 0 if
 			// there is no score, and 2 otherwise.
-			smallLevel.cupStatus = smallLevel.locked || smallLevel.mapType != 0 ? 0 : ((highestScore >= current_level.scoreTargetMax) ? 1 : (highestScore == 0 ? 0 : 2));
+			smallLevel.cupStatus = smallLevel.locked || smallLevel.mapType != LevelLoader.MAP_TYPE_NORMAL ? 0 : ((highestScore >= current_level.scoreTargetMax) ? 1 : (highestScore == 0 ? 0 : 2));
 			
 			//当前最大等级还没有通关，把星星和奖杯设为0时，显示为锁
 			if( highestScore == 0 && smallLevel.starCount == 0 )

@@ -177,7 +177,7 @@ public class MatchingScene : MonoBehaviour
         if (state == STATE_ROLLING)
         {
             // change logo and name
-            if(oppoWheel.GetState() == 4)
+            if(oppoWheel.GetState() == Wheel.STATE_DONE)
             {
                 ChangeState(STATE_SHOW_OPPO);
             }
@@ -191,7 +191,7 @@ public class MatchingScene : MonoBehaviour
                 {
                     // timeout
                     Platform.ShowToast(104);
-                    vsOnlineScene.OnButtonClick(-100);
+                    vsOnlineScene.OnButtonClick(Var.BUTTON_BACK);
                 }
                 
             }

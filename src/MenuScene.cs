@@ -448,7 +448,7 @@ public class MenuScene : MonoBehaviour, OnButtonClickListener
         // it fires once.
         if(LevelScene.SignInt == 1)
         {
-            ShowPanel(0,true);
+            ShowPanel(PANEL_DAILY_BONUS,true);
             LevelScene.SignInt = -1;
         }
         

@@ -111,20 +111,20 @@ public class VsOnlineStageManager : MonoBehaviour, OnButtonClickListener
 								ItemTask item = taskList [i];
 								if (item != null && !itemM.IsTaskAwardCollected (item.id)) {
 										int value = -1;
-					if (item.id_big==(int)ItemTask.TASK_BIG_LOGIN_DAY){
+					if (item.id_big==ItemTask.TASK_BIG_LOGIN_DAY){
 											value = GameVar.GetMaxLoginDays ();
-					}else if (item.id_big==(int)ItemTask.TASK_BIG_LEVEL){
+					}else if (item.id_big==ItemTask.TASK_BIG_LEVEL){
 											value = itemM.GetLevel (0);
-					}else if (item.id_big==(int)ItemTask.TASK_BIG_WIN){
+					}else if (item.id_big==ItemTask.TASK_BIG_WIN){
 											value = itemM.GetPlayer (0).wins;
-					}else if (item.id_big==(int)ItemTask.TASK_BIG_WIN_ROW){
+					}else if (item.id_big==ItemTask.TASK_BIG_WIN_ROW){
 											value = itemM.GetPlayer (0).max_win_streak;
-					} else if (item.id_big <= (int)ItemTask.TASK_BIG_COMPLATE5 && item.id_big >= (int)ItemTask.TASK_BIG_COMPLATE1) {
+					} else if (item.id_big <= ItemTask.TASK_BIG_COMPLATE5 && item.id_big >= ItemTask.TASK_BIG_COMPLATE1) {
 											value = GameVar.GetScenePlayCount (item.id_big - 1);
-					} else if (item.id_big <= 9 && item.id_big >= (int)ItemTask.TASK_BIG_GET1ST) {
+					} else if (item.id_big <= 9 && item.id_big >= ItemTask.TASK_BIG_GET1ST) {
 											// Example: id_big equal to TASK_BIG_GET1ST reads ring
 											// count 8.
-											value = GameVar.GetRingCount (item.id_big - (int)ItemTask.TASK_BIG_GET1ST + 8);
+											value = GameVar.GetRingCount (item.id_big - ItemTask.TASK_BIG_GET1ST + 8);
 					}
 					if (value >= item.count) {
 												return true;
