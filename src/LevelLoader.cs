@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using UnityEngine;
 /// <summary>
 /// Static tables parsed from the bundled text assets: challenge, vs, level and task. Each is
 /// comma-separated with a header line.
@@ -28,7 +29,7 @@ public class LevelLoader
         {
             for (int i = 0; i < taskList.Length; i++)
             {
-                if (((taskList[i] != null) && (taskList[i].id == id)))
+                if (taskList[i] != null && taskList[i].id == id)
                 {
                     return taskList[i];
                 }
@@ -42,7 +43,7 @@ public class LevelLoader
     /// </summary>
     public static DataLevel GetChallengeLevel(int oppoIndex)
     {
-        if (((oppoIndex < 0) || (oppoIndex >= 5)))
+        if (oppoIndex < 0 || oppoIndex >= 5)
         {
             return challengeLevel[0];
         }
@@ -55,11 +56,11 @@ public class LevelLoader
     /// </summary>
     public static DataLevel getLevel(int levelBig, int levelSmall)
     {
-        if (((levelBig < 0) || (levelBig >= 5)))
+        if (levelBig < 0 || levelBig >= 5)
         {
             levelBig = 0;
         }
-        if (((levelSmall < 0) || (levelSmall >= 30)))
+        if (levelSmall < 0 || levelSmall >= 30)
         {
             levelSmall = 0;
         }
@@ -71,7 +72,7 @@ public class LevelLoader
     /// </summary>
     public static DataLevel getNewLevel(int levelSmall)
     {
-        if (((levelSmall < 0) || (levelSmall >= 150)))
+        if (levelSmall < 0 || levelSmall >= 150)
         {
             levelSmall = 0;
         }
@@ -89,16 +90,14 @@ public class LevelLoader
             return;
         }
         levelLoaded = true;
-        UnityEngine.TextAsset challengeAsset = (UnityEngine.Resources.Load("challenge", typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
-        char[] challengeLineSeparator = new char[] { '\n' };
-        string[] challengeLines = challengeAsset.text.Split(challengeLineSeparator);
+        TextAsset challengeAsset = Resources.Load("challenge", typeof(TextAsset)) as TextAsset;
+        string[] challengeLines = challengeAsset.text.Split('\n');
         // The last split piece is dropped, since a trailing newline leaves an empty final piece. A
         // file with no '\n' is split on '\r' instead.
         int challengeCount = challengeLines.Length - 1;
         if (challengeCount <= 0)
         {
-            char[] challengeReturnSeparator = new char[] { '\r' };
-            challengeLines = challengeAsset.text.Split(challengeReturnSeparator);
+            challengeLines = challengeAsset.text.Split('\r');
             challengeCount = challengeLines.Length - 1;
         }
         string[][] challengeFields = new string[challengeCount][];
@@ -106,67 +105,60 @@ public class LevelLoader
         // line.
         for (int i = 1; i < challengeCount; i++)
         {
-            char[] fieldSeparator = new char[] { ',' };
-            challengeFields[i] = challengeLines[i].Split(fieldSeparator);
-            challengeLevel[(i - 1)] = new DataLevel();
-            challengeLevel[(i - 1)].scoreTarget = int.Parse(challengeFields[i][1]);
-            challengeLevel[(i - 1)].arrowCount = int.Parse(challengeFields[i][2]);
-            challengeLevel[(i - 1)].airSpeedMin = float.Parse(challengeFields[i][3], CultureInfo.InvariantCulture);
-            challengeLevel[(i - 1)].airSpeedMax = float.Parse(challengeFields[i][4], CultureInfo.InvariantCulture);
-            challengeLevel[(i - 1)].targetType = int.Parse(challengeFields[i][5]);
-            challengeLevel[(i - 1)].targetPosX = float.Parse(challengeFields[i][6], CultureInfo.InvariantCulture);
-            challengeLevel[(i - 1)].targetPosY = float.Parse(challengeFields[i][7], CultureInfo.InvariantCulture);
-            challengeLevel[(i - 1)].targetMoveSpeedX = float.Parse(challengeFields[i][8], CultureInfo.InvariantCulture);
-            challengeLevel[(i - 1)].mapType = int.Parse(challengeFields[i][13]);
-            challengeLevel[(i - 1)].coinReward = int.Parse(challengeFields[i][14]);
+            challengeFields[i] = challengeLines[i].Split(',');
+            challengeLevel[i - 1] = new DataLevel();
+            challengeLevel[i - 1].scoreTarget = int.Parse(challengeFields[i][1]);
+            challengeLevel[i - 1].arrowCount = int.Parse(challengeFields[i][2]);
+            challengeLevel[i - 1].airSpeedMin = float.Parse(challengeFields[i][3], CultureInfo.InvariantCulture);
+            challengeLevel[i - 1].airSpeedMax = float.Parse(challengeFields[i][4], CultureInfo.InvariantCulture);
+            challengeLevel[i - 1].targetType = int.Parse(challengeFields[i][5]);
+            challengeLevel[i - 1].targetPosX = float.Parse(challengeFields[i][6], CultureInfo.InvariantCulture);
+            challengeLevel[i - 1].targetPosY = float.Parse(challengeFields[i][7], CultureInfo.InvariantCulture);
+            challengeLevel[i - 1].targetMoveSpeedX = float.Parse(challengeFields[i][8], CultureInfo.InvariantCulture);
+            challengeLevel[i - 1].mapType = int.Parse(challengeFields[i][13]);
+            challengeLevel[i - 1].coinReward = int.Parse(challengeFields[i][14]);
         }
-        UnityEngine.TextAsset vsAsset = (UnityEngine.Resources.Load("vs", typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
-        char[] vsLineSeparator = new char[] { '\n' };
-        string[] vsLines = vsAsset.text.Split(vsLineSeparator);
+        TextAsset vsAsset = Resources.Load("vs", typeof(TextAsset)) as TextAsset;
+        string[] vsLines = vsAsset.text.Split('\n');
         int vsCount = vsLines.Length - 1;
         if (vsCount <= 0)
         {
-            char[] vsReturnSeparator = new char[] { '\r' };
-            vsLines = vsAsset.text.Split(vsReturnSeparator);
+            vsLines = vsAsset.text.Split('\r');
             vsCount = vsLines.Length - 1;
         }
         string[][] vsFields = new string[vsCount][];
         // Each data line gives 7 Min/Max pairs from columns 2..15, stored in row j-1.
         for (int j = 1; j < vsCount; j++)
         {
-            char[] fieldSeparator = new char[] { ',' };
-            vsFields[j] = vsLines[j].Split(fieldSeparator);
+            vsFields[j] = vsLines[j].Split(',');
             int column = 0;
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][2], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][3], CultureInfo.InvariantCulture);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][4], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][5], CultureInfo.InvariantCulture);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][6], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][7], CultureInfo.InvariantCulture);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][8], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][9], CultureInfo.InvariantCulture);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][10], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][11], CultureInfo.InvariantCulture);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][12], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][13], CultureInfo.InvariantCulture);
-            VsMin[(j - 1), column] = float.Parse(vsFields[j][14], CultureInfo.InvariantCulture);
-            VsMax[(j - 1), column++] = float.Parse(vsFields[j][15], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][2], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][3], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][4], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][5], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][6], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][7], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][8], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][9], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][10], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][11], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][12], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][13], CultureInfo.InvariantCulture);
+            VsMin[j - 1, column] = float.Parse(vsFields[j][14], CultureInfo.InvariantCulture);
+            VsMax[j - 1, column++] = float.Parse(vsFields[j][15], CultureInfo.InvariantCulture);
         }
-        UnityEngine.TextAsset levelAsset = (UnityEngine.Resources.Load("level", typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
-        char[] levelLineSeparator = new char[] { '\n' };
-        string[] levelLines = levelAsset.text.Split(levelLineSeparator);
+        TextAsset levelAsset = Resources.Load("level", typeof(TextAsset)) as TextAsset;
+        string[] levelLines = levelAsset.text.Split('\n');
         int levelCount = levelLines.Length - 1;
         if (levelCount <= 0)
         {
-            char[] levelReturnSeparator = new char[] { '\r' };
-            levelLines = levelAsset.text.Split(levelReturnSeparator);
+            levelLines = levelAsset.text.Split('\r');
             levelCount = levelLines.Length - 1;
         }
         string[][] levelFields = new string[levelCount][];
         for (int k = 1; k < levelCount; k++)
         {
-            char[] fieldSeparator = new char[] { ',' };
-            levelFields[k] = levelLines[k].Split(fieldSeparator);
+            levelFields[k] = levelLines[k].Split(',');
             // The ids in column 0 are 1-based, e.g. id 31 becomes scene 1, level 0.
             int levelId = int.Parse(levelFields[k][0]) - 1;
             int big = levelId / 30;
@@ -187,7 +179,7 @@ public class LevelLoader
             datas[big, small].mapType = int.Parse(levelFields[k][13]);
             datas[big, small].coinReward = int.Parse(levelFields[k][14]);
             datas[big, small].arrowCountMax = int.Parse(levelFields[k][15]);
-            datas[big, small].scoreTargetMax = int.Parse(levelFields[k][0x10]);
+            datas[big, small].scoreTargetMax = int.Parse(levelFields[k][16]);
             // The flat copy is placed by line order, not by id, so the level file must list ids in
             // order for getNewLevel to match datas.
             newDatas[k - 1] = new DataLevel();
@@ -206,16 +198,14 @@ public class LevelLoader
             newDatas[k - 1].mapType = int.Parse(levelFields[k][13]);
             newDatas[k - 1].coinReward = int.Parse(levelFields[k][14]);
             newDatas[k - 1].arrowCountMax = int.Parse(levelFields[k][15]);
-            newDatas[k - 1].scoreTargetMax = int.Parse(levelFields[k][0x10]);
+            newDatas[k - 1].scoreTargetMax = int.Parse(levelFields[k][16]);
         }
-        UnityEngine.TextAsset taskAsset = (UnityEngine.Resources.Load("task", typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
-        char[] taskLineSeparator = new char[] { '\n' };
-        string[] taskLines = taskAsset.text.Split(taskLineSeparator);
+        TextAsset taskAsset = Resources.Load("task", typeof(TextAsset)) as TextAsset;
+        string[] taskLines = taskAsset.text.Split('\n');
         int taskCount = taskLines.Length - 1;
         if (taskCount <= 0)
         {
-            char[] taskReturnSeparator = new char[] { '\r' };
-            taskLines = taskAsset.text.Split(taskReturnSeparator);
+            taskLines = taskAsset.text.Split('\r');
             taskCount = taskLines.Length - 1;
         }
         taskList = new ItemTask[taskCount];
@@ -224,14 +214,9 @@ public class LevelLoader
         // with null entries.
         int line = 1;
         int index = 0;
-        while (true)
+        while (line < taskCount)
         {
-            if (line >= taskCount)
-            {
-                break;
-            }
-            char[] fieldSeparator = new char[] { ',' };
-            taskFields[line] = taskLines[line].Split(fieldSeparator);
+            taskFields[line] = taskLines[line].Split(',');
             if (!Utils.isNull(taskFields[line][0]))
             {
                 taskList[index] = new ItemTask();
