@@ -149,38 +149,36 @@ public class DialogAchievements : MonoBehaviour, OnButtonClickListener {
         ItemTask[] tasks = LevelLoader.taskList;
         if (tasks != null)
         {
-			ItemTask inum = null;
+			ItemTask groupTask = null;
             for (int i = 0; i < tasks.Length; i++)
             {
                 ItemTask item = tasks[i];
                 if (item != null)
                 {
-					if (inum != null)
+					if (groupTask != null)
 					{
-						if (inum.id_big != item.id_big)
+						if (groupTask.id_big != item.id_big)
 						{
-							bool flag = isCollectTask(inum);
-							if (flag)
+							if (isCollectTask(groupTask))
 							{
 								tasksNum+=1;
 							}
-							inum = null;
+							groupTask = null;
 						}
 					}
 					// Uses the same per-group selection as OnEnable, so the count matches the
 					// tasks the dialog shows.
-					if (inum == null 
-                        || (item.id_big == inum.id_big 
-						&& (item.id_small) > inum.id_small && ItemManager.Instance().IsTaskAwardCollected(inum.id)))
+					if (groupTask == null 
+                        || (item.id_big == groupTask.id_big 
+						&& item.id_small > groupTask.id_small && ItemManager.Instance().IsTaskAwardCollected(groupTask.id)))
                     {
-                        inum = item;
+                        groupTask = item;
                     }
                 }
             }
-			if (inum != null)
+			if (groupTask != null)
 			{
-				bool flag = isCollectTask(inum);
-				if (flag)
+				if (isCollectTask(groupTask))
 				{
 					tasksNum+=1;
 				}
@@ -236,38 +234,38 @@ public class DialogAchievements : MonoBehaviour, OnButtonClickListener {
 		ItemTask[] tasks = LevelLoader.taskList;
         if (tasks != null)
         {
-			ItemTask inum = null;
+			ItemTask groupTask = null;
 			for (int i = 0; i < tasks.Length; i++)
 			{
 				ItemTask item = tasks[i];
 				if (item != null)
 				{
-					if (inum != null)
+					if (groupTask != null)
 					{
 						// A new id_big means the previous group is finished, so its chosen task is
 						// added.
-						if (inum.id_big != item.id_big)
+						if (groupTask.id_big != item.id_big)
 						{
-							AddItem(inum);
-							inum = null;
+							AddItem(groupTask);
+							groupTask = null;
 						}
 					}
 					// Keeps one task per id_big group. The first task in the group is taken, and
 					// it moves to a later id_small only once the held task's reward is collected.
 					// If id_small 1 and 2 are collected, 3 is shown. This relies on taskList
 					// keeping each group's tasks together.
-					if (inum == null 
-						|| (item.id_big == inum.id_big 
-					    && (item.id_small) > inum.id_small && ItemManager.Instance().IsTaskAwardCollected(inum.id)))
+					if (groupTask == null 
+						|| (item.id_big == groupTask.id_big 
+					    && item.id_small > groupTask.id_small && ItemManager.Instance().IsTaskAwardCollected(groupTask.id)))
 					{
-						inum = item;
+						groupTask = item;
 					}
 				}
 			}
 			// The last group has no following group to trigger the add, so it is added here.
-			if (inum != null)
+			if (groupTask != null)
 			{
-				AddItem(inum);
+				AddItem(groupTask);
 			}
 			grid.repositionNow = true;
 			grid.Reposition();

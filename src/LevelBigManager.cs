@@ -334,10 +334,8 @@ public class LevelBigManager: MonoBehaviour, OnButtonClickListener, OnItemClicke
         {
             initliazed = true;
             Clear();
-            int maxCountShow = GameHelper.nguiWidth;
             int maxCount = 0;
 
-            int selectIndex = 0;
             {
                 Festivals festival = GameHelper.GetFestivalType();
              

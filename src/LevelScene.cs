@@ -57,17 +57,17 @@ public class LevelScene : MonoBehaviour, OnButtonClickListener
 		return isGunShow;
 	} 
 	public 	UISprite redpoint;  
-	public void SetIsGunShow(bool pras)
+	public void SetIsGunShow(bool show)
 	{
-		isGunShow = pras;
+		isGunShow = show;
 	}
 	/// <summary>
 	/// The red point is shown only when HaveAchievementCollect returns a positive count.
 	/// </summary>
 	public void setRedPoint()
-	{  int InterBool = dialogAchivements.HaveAchievementCollect();
+	{  int counts = dialogAchivements.HaveAchievementCollect();
 
-		if (InterBool > 0) {
+		if (counts > 0) {
 			redpoint.gameObject.SetActive (true);
 		}
 		else {

@@ -155,7 +155,7 @@ public class LevelSmallManager : MonoBehaviour, OnItemClickerListener
 			if( levelUnlocked >= 148 )
 				idx = 148;
 
-			index = UnityEngine.Object.Instantiate(Resources.Load("index") as GameObject) as GameObject ;
+			index = UnityEngine.Object.Instantiate(Resources.Load("index")) as GameObject ;
 			
 			index.transform.parent = smallLevels[idx].transform ;
 			index.transform.localScale = new Vector3(1.5f,1.5f,1.5f);

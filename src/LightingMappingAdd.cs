@@ -6,9 +6,9 @@ public class LightingMappingAdd : MonoBehaviour {
 	/// Replaces all lightmaps with one far lightmap from Resources, in the editor as well.
 	/// </summary>
 	void Awake () {
-		LightmapData[] txts = new LightmapData[1];
-		txts[0] = new LightmapData();
-		txts[0].lightmapFar = Resources.Load("LightmapFar-0") as Texture2D;
-		LightmapSettings.lightmaps = txts;
+		LightmapData[] lightmaps = new LightmapData[1];
+		lightmaps[0] = new LightmapData();
+		lightmaps[0].lightmapFar = Resources.Load("LightmapFar-0") as Texture2D;
+		LightmapSettings.lightmaps = lightmaps;
 	}
 }

@@ -6,12 +6,12 @@ public class LoopAnimation : MonoBehaviour
 	/// Each LoopAnimation keeps the pair last set on it.
 	/// </summary>
 	string animationStart = null;
-	string animationName = null;
+	string animationLoop = null;
 	
 	public void SetAnimationNames(string animationStart, string animationLoop)
 	{
 		this.animationStart = animationStart;
-		this.animationName = animationLoop;
+		this.animationLoop = animationLoop;
 		animation.Play(animationStart);
 	}
 	
@@ -21,7 +21,7 @@ public class LoopAnimation : MonoBehaviour
 		// each frame the start clip is not playing.
 		if(animationStart != null && !animation.IsPlaying(animationStart))
 		{
-			animation.CrossFade(animationName);
+			animation.CrossFade(animationLoop);
 		}
 	}
 

@@ -125,33 +125,33 @@ public class MusicManager : MonoBehaviour
             audio.Stop();
             return;
         }
-        bool needPlay = false;
+        bool alreadyLoaded = false;
         switch(Application.loadedLevel)
         {
 	    case 1:
 	    case 2:
-                needPlay = LoadMusic(MUSIC_MENU);
+                alreadyLoaded = LoadMusic(MUSIC_MENU);
 		break;
             case 3:
                 // Single mode picks the track by levelBig, so levels above 4 get no clip.
                 if(GameVar.gameMode == GameMode.Single)
                 {
-                    needPlay = LoadMusic(GameVar.levelBig);
+                    alreadyLoaded = LoadMusic(GameVar.levelBig);
                 }
                 else if(GameVar.gameMode == GameMode.Vs)
                 {                    
-                    needPlay = LoadMusic(1);
+                    alreadyLoaded = LoadMusic(1);
                 }
                 else if(GameVar.gameMode == GameMode.Reward)
                 {
-                    needPlay = LoadMusic(3);
+                    alreadyLoaded = LoadMusic(3);
                 }
                 break;
 	    }
 
         // Plays when a new clip was loaded or the same clip is not already playing, avoiding a
         // restart of a running track.
-        if(!needPlay || !audio.isPlaying)
+        if(!alreadyLoaded || !audio.isPlaying)
         {
             audio.Play();
         }

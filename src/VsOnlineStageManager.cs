@@ -74,7 +74,7 @@ public class VsOnlineStageManager : MonoBehaviour, OnButtonClickListener
 				}
 		}
 
-		private string[] spriteNames = {"PRIMARY", "MEDIUM", "PREMIUM", "MASTER", "SPECIAL"};
+		private string[] textNames = {"PRIMARY", "MEDIUM", "PREMIUM", "MASTER", "SPECIAL"};
 		private int[] stageIconIndex = {0, 1, 2, 3, 4, 5};
 		private Texture2D[] sceneTexture = new Texture2D[5];
 		private UILabel[] textEntryFee = new UILabel[5];
@@ -89,7 +89,7 @@ public class VsOnlineStageManager : MonoBehaviour, OnButtonClickListener
 		/// </summary>
 		void ChangeText ()
 		{
-				text.text = spriteNames [index];
+				text.text = textNames [index];
 				actionText.from = 0f;
 				actionText.to = 1f;
 				actionText.duration = 0.4f;
@@ -324,14 +324,14 @@ public class VsOnlineStageManager : MonoBehaviour, OnButtonClickListener
 						// The title changes only after its 0.4 s fade-out ends.
 						Invoke ("ChangeText", actionText.delay + actionText.duration);
 				} else {
-						text.text = spriteNames [index];
+						text.text = textNames [index];
 						stages [index].alpha = 1f;
 				}
 		}
 
 		public void SetTextNames (string[] names)
 		{
-				spriteNames = names;
+				textNames = names;
 		}
 
 		public void Show (int stage)
